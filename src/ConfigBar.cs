@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Draws one stat as three bar images scaled to percentages of this bar's width, where 100 fills
+/// the whole bar.
+/// </summary>
+public class ConfigBar : MonoBehaviour
+{
+	public int maxValue, curValue, nxtValue;
+	public Image maxValueImg, curValueImg, nxtValueImg;
+	private Image barImg;
+	private float width;
+	// Start is called before the first frame update
+	void Start ()
+	{
+		barImg = GetComponent<Image> ();
+		width = barImg.gameObject.GetComponent<RectTransform> ().sizeDelta.x;
+	}
+
+	public void SetMaxValue (int value)
+	{
+		maxValue = value;
+		// The value is a percent of the bar width; for example, a 200-wide bar with maxValue 80
+		// puts the marker at x = 160.
+		float scaled = width * (float)maxValue * 0.01f;
+		// The max marker is moved along the bar rather than resized, unlike the current and next
+		// fills.
+		Vector3 sz = maxValueImg.gameObject.GetComponent<RectTransform> ().anchoredPosition;
+		sz.x = scaled;
+		maxValueImg.gameObject.GetComponent<RectTransform> ().anchoredPosition = sz;
+	}
+
+	public void SetCurValue (int value)
+	{
+		curValue = value;
+		// The width is only read in Start, so a call made before Start scales against zero.
+		float scaled = width * (float)curValue * 0.01f;
+		Vector3 sz = curValueImg.gameObject.GetComponent<RectTransform> ().sizeDelta;
+		sz.x = scaled;
+		curValueImg.gameObject.GetComponent<RectTransform> ().sizeDelta = sz;
+	}
+
+	public void SetNxtValue (int value)
+	{
+		nxtValue = value;
+		float scaled = width * (float)nxtValue * 0.01f;
+		Vector3 sz = nxtValueImg.gameObject.GetComponent<RectTransform> ().sizeDelta;
+		sz.x = scaled;
+		nxtValueImg.gameObject.GetComponent<RectTransform> ().sizeDelta = sz;
+	}
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class ScreenFader : MonoBehaviour
+{
+    public string nextLevelName;
+    public float fadeSpeed = 1.5f;
+    public float showLogoDelay = 5f;
+
+    /// <summary>
+    /// Both colors are white and differ only in alpha, 0 and 240 of 255.
+    /// </summary>
+    private Color32 colorWhite = new Color32(255, 255, 255, 0);
+    private Color32 colorBlack = new Color32(255, 255, 255, 240);
+    private Image image;
+    private bool  up = true;
+
+    void Awake()
+    {
+        image = GetComponent<Image>();
+
+        image.color = colorWhite;
+
+        Invoke("ShowLogo", showLogoDelay);
+    }
+
+    /// <summary>
+    /// After showLogoDelay time colors will be changed
+    /// </summary>
+    private void ShowLogo()
+    {
+        up = false;
+    }
+
+    void Update()
+    {
+        // Lerp clamps t to 1. With fadeSpeed 1.5, t = 1.5 × Time.time reaches 1 after about 0.67 s
+        // of play, and from then on each frame jumps straight to the target.
+        if (up)
+            image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+        else
+        {
+            image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+
+            // Once the fade out is nearly transparent, the next scene loads if a name is set.
+            if(image.color.a <= 0.01f)
+            {
+                if(nextLevelName != null && !nextLevelName.Equals(string.Empty))
+                    SceneManager.LoadScene(nextLevelName);
+            }
+        }
+    }
+}
