@@ -69,6 +69,8 @@ public class CityBuilder : MonoBehaviour
         // another.
         t.position = curOffsetV3;
         t.gameObject.SetActive(true);
+        // A block used again must build the next one again when the player reaches it.
+        t.GetComponentInChildren<CityBuildCollider>().triggered = false;
         // Blocks sit 94 units apart on z, so the three Start builds land at z 0, 94 and 188.
         curOffsetV3 = curOffsetV3 + new Vector3(0, 0, 94);
 

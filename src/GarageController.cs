@@ -485,7 +485,7 @@ public class GarageController : MonoBehaviour {
 		{
 			if (Social2.Instance) 
 			{
-				Social2.Instance.ReportProgress(Social2.ReceivedAchievements._5Cars);
+				Social2.Instance.ReportProgress(3);
 			}        
 		}        
 	}

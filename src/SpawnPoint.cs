@@ -1,9 +1,5 @@
 using UnityEngine;
 
-public enum RoadLine{
-	Left,
-	Right
-}
 public class SpawnPoint : MonoBehaviour {
 	public bool clear=true;
 	public bool used;

@@ -4,13 +4,6 @@ using System;
 using System.Text;
 using System.Security.Cryptography;
 
-public enum Market
-{
-	GooglePlay, // Google Play (+Android Market)
-	Amazon, // Amazon Appstore
-	AppStore // Apple AppStore
-}
-
 /// <summary>
 /// The *_MODE values follow GameModeEnum order (Tutorial 0 to Retro 6), so an int cast between them
 /// lines up.
