@@ -136,21 +136,18 @@ namespace UnityEngine
         public void SendMessageUpwards(string methodName, object value) => Engine.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver, true);
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => Engine.Send(this, methodName, value, true, options, true);
 
-        /// <summary>By name, or by a path of names from a root ("Parent/Child"); active objects only.</summary>
+        /// <summary>By name, or by a path of names ("Parent/Child"; a leading '/' starts at a root); active objects only.</summary>
         public static GameObject Find(string name)
         {
-            if (name.Contains('/'))
-            {
-                string[] parts = name.Trim('/').Split('/');
-                foreach (GameObject root in Engine.objects.Where(g => g.transform.parent is null && g.name == parts[0] && g.activeInHierarchy))
-                {
-                    Transform t = root.transform;
-                    for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                return null;
-            }
-            return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            string[] parts = name.TrimStart('/').Split('/');
+            return Engine.objects.FirstOrDefault(g => g.activeInHierarchy && PathMatches(g.transform, parts, name.StartsWith("/")));
+        }
+
+        static bool PathMatches(Transform t, string[] parts, bool fromRoot)
+        {
+            for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+                if (t == null || t.name != parts[i]) return false;
+            return !fromRoot || t == null;
         }
         public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);

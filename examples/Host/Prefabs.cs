@@ -104,8 +104,8 @@ public static partial class Scenes
         upgrades.minBraking = spec.minBraking; upgrades.maxBraking = spec.maxBraking;
         upgrades.upgradeSpeedValue = upgrades.upgradeHandlingValue = upgrades.upgradeBrakingValue = spec.step;
 
-        Category(tuning.transform, spec, colors, CarPartCategories.BumperFront, 0, 3, V(0, 0.4f, 2.3f));
-        Category(tuning.transform, spec, colors, CarPartCategories.Bonnet, 1, 2, V(0, 1.0f, 1.5f));
+        Category(tuning.transform, spec, colors, CarPartCategories.BumperFront, 0, 3, true, V(0, 0.4f, 2.3f));
+        Category(tuning.transform, spec, colors, CarPartCategories.Bonnet, 1, 2, false, V(0, 1.0f, 1.5f));
 
         CarPartCategory wheels = Add<CarPartCategory>("Wheels", tuning.transform);
         wheels.carPartCategoryName = CarPartCategories.Wheels;
@@ -126,8 +126,8 @@ public static partial class Scenes
         return car;
     }
 
-    /// <summary>A category of painted parts: part 0 is the stock one, the others are locked and priced.</summary>
-    static void Category(Transform tuning, CarSpec spec, ColorSetting colors, CarPartCategories kind, int index, int count, Vector3 at)
+    /// <summary>A category of painted parts: part 0 is the stock one; the others are free, or locked and priced.</summary>
+    static void Category(Transform tuning, CarSpec spec, ColorSetting colors, CarPartCategories kind, int index, int count, bool locked, Vector3 at)
     {
         CarPartCategory category = Add<CarPartCategory>(kind.ToString(), tuning);
         category.carPartCategoryName = kind;
@@ -138,8 +138,8 @@ public static partial class Scenes
             part.carPartCategoryName = kind;
             part.carPartIndex = i;
             part.carId = spec.name;
-            part.tuneLocked = i > 0;
-            part.tunePrice = 1000 * i;
+            part.tuneLocked = locked && i > 0;
+            part.tunePrice = locked ? 1000 * i : 0;
             OriginalPart original = part.gameObject.AddComponent<OriginalPart>();
             original.originalPart = new[] { Mesh("Mesh", part.transform, at).transform };
             original.colorable = true;
