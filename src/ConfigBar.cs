@@ -10,12 +10,12 @@ public class ConfigBar : MonoBehaviour
 	public int maxValue, curValue, nxtValue;
 	public Image maxValueImg, curValueImg, nxtValueImg;
 	private Image barImg;
-	private float width;
+	// Read at each call, since the garage sets the values before this bar's Start has run.
+	private float width { get { return GetComponent<RectTransform> ().sizeDelta.x; } }
 	// Start is called before the first frame update
 	void Start ()
 	{
 		barImg = GetComponent<Image> ();
-		width = barImg.gameObject.GetComponent<RectTransform> ().sizeDelta.x;
 	}
 
 	public void SetMaxValue (int value)
@@ -34,7 +34,6 @@ public class ConfigBar : MonoBehaviour
 	public void SetCurValue (int value)
 	{
 		curValue = value;
-		// The width is only read in Start, so a call made before Start scales against zero.
 		float scaled = width * (float)curValue * 0.01f;
 		Vector3 sz = curValueImg.gameObject.GetComponent<RectTransform> ().sizeDelta;
 		sz.x = scaled;

@@ -327,8 +327,8 @@ private void Awake() {
 	}
 	
 	/// <summary>
-	/// loadConfig is true when applying saved data. It marks the part installed without changing
-	/// the buy or select buttons.
+	/// loadConfig is true when applying saved data. It marks the part installed, and so owned,
+	/// without changing the buy or select buttons.
 	/// </summary>
 	private void HideShowDetail(bool loadConfig){
 		foreach(CommonPart part in curPartCategory.parts){
@@ -339,6 +339,7 @@ private void Awake() {
 				if(cmnPrt){
 					if(loadConfig){
 						cmnPrt.installed = true;
+						cmnPrt.tuneLocked = false;
 					}else{
 						if(cmnPrt.tuneLocked){
 							garageGUICtrl.ShowBuyTuneBtn();
@@ -409,8 +410,8 @@ private void Awake() {
 		CommonPart cmnPrt = null;
 		
 		foreach(CommonPart part in curPartCategory.parts){
-			cmnPrt = part.GetComponentInChildren<CommonPart>();
 			if(part.carPartIndex == curDetailIndex){
+				cmnPrt = part.GetComponentInChildren<CommonPart>();
 				tunePrice = cmnPrt.tunePrice;
 			}
 		}
@@ -425,8 +426,6 @@ private void Awake() {
 					cp.installed = false;
 				}
 			}
-			// cmnPrt here is the last part in the list after the loop, not necessarily the one
-			// that was bought.
 			cmnPrt.tuneLocked = false;
 			garageCtrl.AddPlayerMoney(-tunePrice);
 			installedPartsInt[curPartIndex] = cmnPrt.carPartIndex;

@@ -80,20 +80,20 @@ public class Upgrades : MonoBehaviour{
 	}
 	
 	public int UpgradeAcceleration(){
-		// The stat is not capped, so it can go past max; for example, 95 + 10 gives 105.
-		curSpeed += upgradeSpeedValue;
+		// Capped at max, so 95 + 10 with a max of 100 gives 100.
+		curSpeed = Mathf.Min(curSpeed + upgradeSpeedValue, maxSpeed);
 		SetGuiSpeed();
 		return curSpeed;
 	}
 	
 	public int UpgradeHandling(){
-		curHandling += upgradeHandlingValue;
+		curHandling = Mathf.Min(curHandling + upgradeHandlingValue, maxHandling);
 		SetGuiHandling();
 		return curHandling;
 	}
 	
 	public int UpgradeBraking(){
-		curBraking += upgradeBrakingValue;
+		curBraking = Mathf.Min(curBraking + upgradeBrakingValue, maxBraking);
 		SetGuiBraking();
 		return curBraking;
 	}

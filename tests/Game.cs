@@ -44,6 +44,9 @@ public sealed class Game : IDisposable
     public bool Shown(string name) => GameObject.Find(name) != null;
     public string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
     public int Money => PlayerPrefs.GetInt("PlayerMoney");
+    public void AddMoney(int money) => Find("MAIN2").GetComponent<GarageController2>().AddPlayerMoney(money);
+    public GameObject Car => GameObject.FindGameObjectWithTag("Player");
+    public UpgradesXml Saved => Find("TuningController").GetComponent<UpgradesXml>();
 
     public void Dispose()
     {
