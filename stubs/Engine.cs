@@ -78,14 +78,18 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Roots => objects.Where(g => g.transform.parent is null).ToArray();
 
-        /// <summary>One frame: Start, Update, coroutines and Invoke, LateUpdate, physics, then destroys and a scene load.</summary>
-        public static void Step()
+        /// <summary>
+        /// One frame: Start, the player's input (as the UI's event system delivers it), Update, Invoke and
+        /// coroutines, LateUpdate, physics, then destroys and a scene load.
+        /// </summary>
+        public static void Step(Action input = null)
         {
             Time.frameCount++;
             Time.deltaTime = Time.frameLength * Time.timeScale;
             Time.time += Time.deltaTime;
 
             RunStarts();
+            input?.Invoke();
             ForEachEnabled("Update");
             RunInvokes();
             RunCoroutines();

@@ -51,7 +51,7 @@ public sealed class Game : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
-        Assert.Empty(Engine.Errors);
+        Assert.True(Engine.Errors.Count == 0, string.Join(Environment.NewLine, Engine.Errors));
         Directory.Delete(dataPath, true);
     }
 }

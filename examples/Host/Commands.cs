@@ -27,12 +27,15 @@ public static class Commands
                 return;
             case "show": Console.Write(Show()); return;
         }
-        GameObject target = GameObject.Find(words[0]);
-        if (target == null) { Console.WriteLine("No active object named " + words[0]); return; }
         if (words.Length < 2) { Console.WriteLine("Which method of " + words[0] + "?"); return; }
-        if (words[1] == "SetActive") target.SetActive(words.Length < 3 || bool.Parse(words[2]));
-        else if (words.Length == 2) target.SendMessage(words[1]);
-        else target.SendMessage(words[1], Value(words[2]));
+        Engine.Step(() =>
+        {
+            GameObject target = GameObject.Find(words[0]);
+            if (target == null) Console.WriteLine("No active object named " + words[0]);
+            else if (words[1] == "SetActive") target.SetActive(words.Length < 3 || bool.Parse(words[2]));
+            else if (words.Length == 2) target.SendMessage(words[1]);
+            else target.SendMessage(words[1], Value(words[2]));
+        });
         Engine.Step();
     }
 
