@@ -99,9 +99,8 @@ public class Scores : MonoBehaviour {
 			}
 		}
 		
-		// Runs even after scoring stops, so the 150 timer keeps counting after a crash until speed
-		// drops.
-		if(isSpeedOver150){
+		// Stops with the scoring, so time after a crash does not count toward the 150 timer.
+		if(isSpeedOver150 && !stopScore){
 			speedOver150time += Time.deltaTime;
 			if(speedOver150time >= 20f){
 				//report progress speed 150 for 20s
