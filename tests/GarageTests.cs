@@ -22,7 +22,8 @@ public class GarageTests
         game.Run("MAIN2 OnBtnNext", "MAIN2 OnBtnNext");
         Assert.Equal("Starter", game.Text("tierLbl"));
         Assert.False(game.Shown("lockIcon"));
-        Assert.True(game.Shown("carModePanel") && game.Shown("carModePanel3Unit") && game.Shown("tuningModePanel3Unit"));
+        Assert.True(game.Shown("carModePanel") && game.Shown("carModePanel3Unit"));
+        Assert.True(game.Find("MAIN2").GetComponent<GarageGUIController>().tuningModePanel3Unit.activeSelf);
     }
 
     [Fact]

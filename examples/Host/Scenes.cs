@@ -160,6 +160,18 @@ public static partial class Scenes
             Label("Price", d.transform);
             typeof(GarageGUIController).GetField(dialog).SetValue(gui, d);
         }
+        // The buttons and unit panels that the scene holds inside their mode panels.
+        gui.carModePanel = Obj("carModePanel", garageGui.transform);
+        gui.tuningModePanel = Obj("tuningModePanel", garageGui.transform);
+        gui.selectTunePanel = Obj("selectTunePanel", garageGui.transform);
+        foreach (string name in new[] { "btnBuyTune", "lblSelectTune", "btnSelectTune" })
+            typeof(GarageGUIController).GetField(name).SetValue(gui, Obj(name, gui.selectTunePanel.transform));
+        foreach (string name in new[] { "maxAcceleration", "buyAcceleration", "maxBraking", "buyBraking", "maxHandling", "buyHandling" })
+            typeof(GarageGUIController).GetField(name).SetValue(gui, Obj(name, gui.configModePanel.transform));
+        foreach (string name in new[] { "carModePanel2Unit", "carModePanel3Unit", "carModePanel0Unit" })
+            typeof(GarageGUIController).GetField(name).SetValue(gui, Obj(name, gui.carModePanel.transform));
+        foreach (string name in new[] { "tuningModePanel3Unit", "tuningModePanel2Unit", "tuningModePanel1Unit", "tuningModePanel0Unit" })
+            typeof(GarageGUIController).GetField(name).SetValue(gui, Obj(name, gui.tuningModePanel.transform));
         Fill(gui, garageGui.transform);
         WithText(gui.lblMoney, "");
         WithText(gui.tierLbl, "");
