@@ -15,6 +15,13 @@ public class RaceTests
         Assert.Equal("universal4", Engine.SceneName);
     }
 
+    /// <summary>Signed in, with the free starter car's speed upgraded to its maximum (170 km/h).</summary>
+    internal static void SignInWithAFastStarter(Game game)
+    {
+        game.Run("Menu LogInToSocial", "Menu OnBtnPlay", "MAIN2 OnBtnConfigMode");
+        for (int i = 0; i < 4; i++) game.Run("TuningController OnBtnUpgradeAcceleration", "TuningController OnBtnAcceptUpgradeAcceleration");
+    }
+
     internal static PlayerCar Player(Game game) => game.Car.GetComponent<PlayerCar>();
     internal static void NoSpawns(Game game) => game.Find("MAIN").GetComponent<GameController2>().spawnInterval = 1e6f;
 

@@ -36,8 +36,7 @@ public class SocialTests
     public void TwentySecondsAt150Report()
     {
         using Game game = new Game();
-        game.Run("Menu LogInToSocial", "Menu OnBtnPlay", "MAIN2 OnBtnConfigMode");
-        for (int i = 0; i < 4; i++) game.Run("TuningController OnBtnUpgradeAcceleration", "TuningController OnBtnAcceptUpgradeAcceleration");
+        SignInWithAFastStarter(game);
         StartRace(game, 1);
         NoSpawns(game);
         game.Run("MAIN set_Accelerate true", "wait 20");
@@ -50,8 +49,7 @@ public class SocialTests
     public void FifteenThousandPointsReport()
     {
         using Game game = new Game();
-        game.Run("Menu LogInToSocial", "Menu OnBtnPlay", "MAIN2 OnBtnConfigMode");
-        for (int i = 0; i < 4; i++) game.Run("TuningController OnBtnUpgradeAcceleration", "TuningController OnBtnAcceptUpgradeAcceleration");
+        SignInWithAFastStarter(game);
         StartRace(game, 1);
         NoSpawns(game);
         game.Run("MAIN set_Accelerate true", "wait 3");

@@ -65,8 +65,7 @@ public class TutorialTests
     public void NoSpeedAchievementFromTheTimeAfterACrash()
     {
         using Game game = new Game();
-        game.Run("Menu LogInToSocial", "Menu OnBtnPlay", "MAIN2 OnBtnConfigMode");
-        for (int i = 0; i < 4; i++) game.Run("TuningController OnBtnUpgradeAcceleration", "TuningController OnBtnAcceptUpgradeAcceleration");
+        SignInWithAFastStarter(game);
         game.Run("MAIN2 OnBtnBack", "MAIN2 OnBtnFrwd", "wait 0.2");
         NoSpawns(game);
         game.Run("MAIN set_Accelerate true", "wait 4.5", "MAIN set_Accelerate true", "wait 3.2", "MAIN set_Brake true", "MAIN set_Brake false", "wait 4.2");
