@@ -217,9 +217,8 @@ namespace UnityEngine
         internal static void ActiveChanged(GameObject root, bool active)
         {
             if (root.isAsset || building) return;
-            foreach (GameObject g in root.SelfAndDescendants(true).Where(g => g.activeSelf).ToArray())
+            foreach (GameObject g in Subtree(root).ToArray())
             {
-                if (g != root && g.activeInHierarchy != active) continue;
                 foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToArray())
                 {
                     if (active)
@@ -234,6 +233,15 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        /// <summary>The object and the descendants reached through active children only.</summary>
+        static IEnumerable<GameObject> Subtree(GameObject g)
+        {
+            yield return g;
+            foreach (Transform child in g.transform.children.ToArray())
+                if (child.gameObject.activeSelf)
+                    foreach (GameObject d in Subtree(child.gameObject)) yield return d;
         }
 
         internal static void DestroyNow(Object o)

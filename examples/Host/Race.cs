@@ -75,7 +75,7 @@ public static partial class Scenes
         return block;
     }
 
-    static CityBuilder Level(string name, Transform parent, string[] blocks)
+    static GameObject Level(string name, Transform parent, string[] blocks)
     {
         GameObject level = Obj(name, parent, false);
         level.AddComponent<GameLevel>();
@@ -85,7 +85,7 @@ public static partial class Scenes
         builder.cityBlock1Num = new[] { 0, 1, 2, 3 };
         builder.cityBlock2Num = new[] { 4, 5, 6, 7 };
         builder.offsetV3 = V(0, 0, 94);
-        return builder;
+        return level;
     }
 
     static void Universal4()
@@ -117,7 +117,7 @@ public static partial class Scenes
         cam.AddComponent<FollowTarget>().offset = V(0, 7.5f, -10);
 
         GameObject levels = Obj("Levels");
-        game.gameLevels = new[] { Level("City", levels.transform, CityBlocks).transform.parent.gameObject, Level("Sport", levels.transform, SportBlocks).transform.parent.gameObject };
+        game.gameLevels = new[] { Level("City", levels.transform, CityBlocks), Level("Sport", levels.transform, SportBlocks) };
 
         GameObject modes = Obj("Modes");
         T Mode<T>(string name) where T : MonoBehaviour => Add<T>(name, modes.transform, false);
