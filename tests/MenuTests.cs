@@ -100,4 +100,25 @@ public class MenuTests
         Assert.Contains("Social: leaderboards", game.Log);
         Assert.Contains("Social: achievements", game.Log);
     }
+
+    [Fact]
+    public void TheMoreGamesSliderScrollsBothWaysItsIconLoadsWhenShownAndTheGarageFanTurns()
+    {
+        using Game game = new Game();
+        Image icon = game.Find("BtnApp0").GetComponent<Image>();
+        Assert.Equal("Sprites/MoreGames0", icon.sprite.name);
+        Transform slider = game.Find("MoreGamesPanel/Slider").transform, fan = game.Find("CeilingFan").transform;
+        float fanAngle = fan.eulerAngles.y, least = 0, most = -2;
+        for (int i = 0; i < 50; i++)
+        {
+            game.Run("wait 0.1");
+            least = Mathf.Min(least, slider.localPosition.x);
+            most = Mathf.Max(most, slider.localPosition.x);
+        }
+        Assert.InRange(least, -2.1f, -1.9f);
+        Assert.InRange(most, -0.1f, 0.1f);
+        Assert.Equal(90f * 5f - 360f, Mathf.DeltaAngle(fanAngle, fan.eulerAngles.y), 0.5);
+        game.Run("Menu OnBtnPlay");
+        Assert.Null(icon.sprite);
+    }
 }

@@ -188,4 +188,25 @@ public class RaceTests
         Assert.False(game.Shown("highscoreLabel"));
         Assert.Equal(5000f, game.Find("Scores").GetComponent<ScoresXml>().LoadScore(0, 1, 0));
     }
+
+    [Fact]
+    public void TheShadowFollowsTheCarAndThePoliceCarsLightsTakeTurns()
+    {
+        using Game game = new Game();
+        StartRace(game, 1);
+        game.Run("MAIN set_Accelerate true", "MAIN set_LeftSteer true", "wait 0.5", "MAIN set_LeftSteer false");
+        Vector3 car = game.Car.transform.position, shadow = game.Find("PlayerShadow").transform.position;
+        Assert.True(car.x < -1f && car.z > 2f);
+        Assert.Equal(new[] { car.x, car.y + 0.005f, car.z }, new[] { shadow.x, shadow.y, shadow.z });
+        for (int i = 0; i < 40 && !game.Shown("Siren"); i++) game.Run("wait 0.25");
+        string lights = "";
+        for (int i = 0; i < 5; i++)
+        {
+            game.Run("wait 0.25");
+            lights += (game.Shown("BlueLight") ? "B" : "") + (game.Shown("RedLight") ? "R" : "") + " ";
+        }
+        Assert.Matches("^(B |R ){5}$", lights);
+        Assert.Contains("B", lights);
+        Assert.Contains("R", lights);
+    }
 }

@@ -6,7 +6,7 @@ using UnitySampleAssets.Utility;
 /// <summary>The race scene universal4 (also the tutorial's, with GameMode 0) and its prefabs.</summary>
 public static partial class Scenes
 {
-    static readonly string[] TrafficNames = { "Sedan", "Van", "Sedan", "Van", "Sedan", "Van", "Sedan", "Van" };
+    static readonly string[] TrafficNames = { "Sedan", "Van", "Police", "Van", "Sedan", "Van", "Sedan", "Van" };
     static readonly string[] CityBlocks = Enumerable.Range(0, 8).Select(i => "City" + i).Concat(Enumerable.Range(0, 4).Select(i => "CityRain" + i)).ToArray();
     static readonly string[] SportBlocks = Enumerable.Range(0, 8).Select(i => "Sport" + i).ToArray();
     static readonly float[] LaneX = { -5.25f, -1.75f, 1.75f, 5.25f };
@@ -15,6 +15,16 @@ public static partial class Scenes
     {
         Engine.RegisterPrefab("Traffic/Sedan", () => TrafficCar("Sedan", V(2, 1.5f, 4.5f), 12));
         Engine.RegisterPrefab("Traffic/Van", () => TrafficCar("Van", V(2.2f, 2.2f, 5.5f), 10));
+        Engine.RegisterPrefab("Traffic/Police", () =>
+        {
+            GameObject car = TrafficCar("Police", V(2, 1.5f, 4.5f), 12);
+            car.GetComponent<TrafficCar>().changeColor = false;
+            police_lights siren = Add<police_lights>("Siren", car.transform);
+            siren.delay = 1;
+            siren.blueLight = Mesh("BlueLight", siren.transform, V(-0.4f, 1.6f, 0));
+            siren.redLight = Mesh("RedLight", siren.transform, V(0.4f, 1.6f, 0));
+            return car;
+        });
         foreach (string block in CityBlocks.Concat(SportBlocks))
             Engine.RegisterPrefab("Levels/" + block, () => Block(block));
         Engine.RegisterPrefab("GUI/FloatingMessage", () =>
@@ -115,6 +125,8 @@ public static partial class Scenes
         cam.transform.position = V(0, 7.5f, -10);
         cam.transform.eulerAngles = V(20, 0, 0);
         cam.AddComponent<FollowTarget>().offset = V(0, 7.5f, -10);
+
+        Mesh("PlayerShadow", null, V(0, 0, 0)).AddComponent<CamFixTo>();
 
         GameObject levels = Obj("Levels");
         game.gameLevels = new[] { Level("City", levels.transform, CityBlocks), Level("Sport", levels.transform, SportBlocks) };

@@ -119,6 +119,10 @@ public static partial class Scenes
             camPoint[i].eulerAngles = V(10 + 5 * i, 0, 0);
         }
 
+        Rotate fan = Mesh("CeilingFan", null, V(0, 6, 0)).AddComponent<Rotate>();
+        fan.direction = Vector3.up;
+        fan.speed = 90;
+
         Podium podium = Add<Podium>("Podium");
         podium.direction = Vector3.up;
         podium.speed = 15;
@@ -204,6 +208,9 @@ public static partial class Scenes
         moreGames.slider = Obj("Slider", moreGames.transform).transform;
         moreGames.buttons = Children(moreGames.gameObject, "BtnApp", 2);
         moreGames.appBundleIdentifier = new[] { "com.example.citydriver", "" };
+        moreGames.buttons[0].AddComponent<Image>();
+        moreGames.buttons[0].AddComponent<TextureLoader>().imageName = "MoreGames0";
+        moreGames.moveSlider = true;
         moreGames.leftSliderLimit = 0;
         moreGames.rightSliderLimit = -2;
         guiMenu.moreGamesPanel = moreGames.gameObject;
