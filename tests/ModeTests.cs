@@ -49,7 +49,7 @@ public class ModeTests
         Assert.All(game.Find("CityBuilder").GetComponentsInChildren<MaterialChange>(),
             road => Assert.EndsWith("Night", road.GetComponent<Renderer>().material.name));
         game.Run("wait 3");
-        TrafficCar[] cars = game.Find("TrafficCars").GetComponentsInChildren<TrafficCar>().Where(t => t.enabled).ToArray();
+        TrafficCar[] cars = Traffic(game);
         Assert.NotEmpty(cars);
         Assert.All(cars, car => Assert.True(car.lights.activeSelf && !car.shadow.activeSelf));
     }

@@ -35,7 +35,7 @@ public class RaceTests
         return traffic;
     }
 
-    static TrafficCar[] Traffic(Game game) => game.Find("TrafficCars").GetComponentsInChildren<TrafficCar>().Where(t => t.enabled).ToArray();
+    internal static TrafficCar[] Traffic(Game game) => game.Find("TrafficCars").GetComponentsInChildren<TrafficCar>().Where(t => t.enabled).ToArray();
 
     [Fact]
     public void DriveWithTheButtonsAndTheCameraFollows()
