@@ -29,9 +29,11 @@ public class LowRider : MonoBehaviour {
 				}
 			}
 
-			pointsHeight = new float[height.Length];
-			for(int i=0; i<pointsHeight.Length; i++){
-				pointsHeight[i] = wheelAttachPoints[0].transform.localPosition.y + scale * height[i];
+			if(wheelAttachPoints.Length > 0){
+				pointsHeight = new float[height.Length];
+				for(int i=0; i<pointsHeight.Length; i++){
+					pointsHeight[i] = wheelAttachPoints[0].transform.localPosition.y + scale * height[i];
+				}
 			}
 
 			carHeight = new float[height.Length];

@@ -38,10 +38,10 @@ public class Podium : MonoBehaviour
 		{
 		    Vector3 v3 = Camera.main.WorldToScreenPoint(myTrans.position);
 		    v3 = Input.mousePosition - v3;
-		    // Stores the offset between the pointer angle and the podium's current facing, so the
-		    // drag starts without a jump.
+		    // Stores the offset between the pointer angle and the podium's current facing about the
+		    // down axis, so the drag starts without a jump.
 		    baseAngle = Mathf.Atan2(v3.y, v3.x) * Mathf.Rad2Deg;
-		    baseAngle -= Mathf.Atan2(myTrans.right.y, myTrans.right.x) * Mathf.Rad2Deg;
+		    baseAngle -= Mathf.Atan2(myTrans.right.z, myTrans.right.x) * Mathf.Rad2Deg;
 		}
 	}
 

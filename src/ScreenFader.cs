@@ -35,13 +35,12 @@ public class ScreenFader : MonoBehaviour
 
     void Update()
     {
-        // Lerp clamps t to 1. With fadeSpeed 1.5, t = 1.5 × Time.time reaches 1 after about 0.67 s
-        // of play, and from then on each frame jumps straight to the target.
+        // Each frame moves fadeSpeed × Time.deltaTime of the way to the target.
         if (up)
-            image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+            image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
         else
         {
-            image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+            image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
 
             // Once the fade out is nearly transparent, the next scene loads if a name is set.
             if(image.color.a <= 0.01f)

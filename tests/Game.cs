@@ -27,7 +27,7 @@ public sealed class Game : IDisposable
         Engine.Reset(dataPath);
         UnityEngine.Random.InitState(7);
         Engine.LoadFirstScene(Scenes.First);
-        Commands.Wait(6);
+        Commands.Wait(8);
         Assert.Equal(Scenes.Garage, Engine.SceneName);
     }
 

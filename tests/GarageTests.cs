@@ -221,12 +221,14 @@ public class GarageTests
     public void ManualRotateTurnsThePodiumAndCameraViewsMoveTheCamera()
     {
         using Game game = new Game();
-        game.Run("Menu OnBtnPlay", "MAIN2 OnBtnManualRotate", "wait 2.5");
+        game.Run("Menu OnBtnPlay", "wait 3", "MAIN2 OnBtnManualRotate", "wait 2.5");
         Transform podium = game.Find("Podium").transform;
         float before = podium.eulerAngles.y;
         game.Run("wait 1");
         Assert.Equal(before, podium.eulerAngles.y);
-        game.Run("mouse 500 240", "Podium OnMouseDown", "mouse 400 340", "Podium OnMouseDrag");
+        game.Run("mouse 500 240", "Podium OnMouseDown", "Podium OnMouseDrag");
+        Assert.Equal(0f, Mathf.DeltaAngle(before, podium.eulerAngles.y), 1);
+        game.Run("mouse 400 340", "Podium OnMouseDrag");
         Assert.True(Mathf.Abs(Mathf.DeltaAngle(before, podium.eulerAngles.y)) > 10f);
         game.Run("MAIN2 OnBtnManualRotate", "MAIN2 CamView 3", "wait 5");
         Assert.True(Vector3.Distance(game.Find("CamPoint3").transform.position, game.Find("Main Camera").transform.position) < 0.01f);
