@@ -17,7 +17,7 @@ public class CityBuilder : MonoBehaviour
     private Vector3 curOffsetV3;
 
     private Spawners spawners;
-    private int gameMode = 0;
+    private int gameDirection = 0;
 
     // Use this for initialization
     void Awake()
@@ -33,7 +33,7 @@ public class CityBuilder : MonoBehaviour
 
     void Start()
     {
-        gameMode = GameObject.FindGameObjectWithTag("MAIN").GetComponent<GameController2>().CurGameDirection;
+        gameDirection = GameObject.FindGameObjectWithTag("MAIN").GetComponent<GameController2>().CurGameDirection;
         for (int i = 0; i < 3; i++)
         {
             Build();

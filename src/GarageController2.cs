@@ -267,15 +267,15 @@ public class GarageController2 : MonoBehaviour {
 		CarLocked carLocked = cars[curCarIndex].GetComponent<CarLocked>();
 		if (carLocked.carLocked)
 		{
-			int carO = 0;
+			int carOpen = 0;
 			int realCar = carLocked.realCarIndex;
 
 			if (PlayerPrefs.HasKey("Car" + realCar + "Open"))
 			{
-				carO = PlayerPrefs.GetInt("Car" + realCar + "Open");
+				carOpen = PlayerPrefs.GetInt("Car" + realCar + "Open");
 
 			}
-			if (carO == 1)
+			if (carOpen == 1)
 			{
 				carLocked.carLocked = false;
 			}
@@ -305,13 +305,13 @@ public class GarageController2 : MonoBehaviour {
 	/// </summary>
 	public bool GiftCar()
 	{
-		int carO = 0;
+		int carOpen = 0;
 		for (int i = 0; i < realCarIndexesForGift.Length; i++)
 		{
 			string keyCar = "Car" + realCarIndexesForGift[i] + "Open";
 			if (PlayerPrefs.HasKey(keyCar))
 			{
-				carO = PlayerPrefs.GetInt(keyCar);
+				carOpen = PlayerPrefs.GetInt(keyCar);
 
 			} else
 			{
@@ -319,7 +319,7 @@ public class GarageController2 : MonoBehaviour {
 				CheckFor5OpenedCars();
 				return true;
 			}
-			if (carO != 1)
+			if (carOpen != 1)
 			{
 				PlayerPrefs.SetInt(keyCar, 1);
 				CheckFor5OpenedCars();
@@ -511,24 +511,24 @@ public class GarageController2 : MonoBehaviour {
     }
     void CheckFor5OpenedCars()
 	{
-		int ctr = 0;
+		int openedCars = 0;
 		for (int i = 0; i < realCarIndexesForGift.Length; i++)
 		{
 			string keyCar = "Car" + realCarIndexesForGift[i] + "Open";
-			int carO = 0;
+			int carOpen = 0;
 			if (PlayerPrefs.HasKey(keyCar))
 			{
-				carO = PlayerPrefs.GetInt(keyCar);
+				carOpen = PlayerPrefs.GetInt(keyCar);
 
 			}
-			if (carO == 1)
+			if (carOpen == 1)
 			{
-				ctr++;
+				openedCars++;
 			}
 		}
 		// Reports progress only at five or more opened gift cars, and only when Social2.Instance
 		// exists.
-		if (ctr >= 5 && Social2.Instance)
+		if (openedCars >= 5 && Social2.Instance)
         {
 			Social2.Instance.ReportProgress(3);
         }

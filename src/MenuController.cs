@@ -110,10 +110,10 @@ public class MenuController : MonoBehaviour {
 		garageGui.SetActive(true);
 		garageController.CamView(1);
 
-		StartCoroutine ("asdf");
+		StartCoroutine ("ShowCarNextFrame");
 	}
 
-	IEnumerator asdf() {
+	IEnumerator ShowCarNextFrame() {
 		yield return null;
 		garageController.ShowCar ();
 	}

@@ -11,8 +11,8 @@ public class ScreenFader : MonoBehaviour
     /// <summary>
     /// Both colors are white and differ only in alpha, 0 and 240 of 255.
     /// </summary>
-    private Color32 colorWhite = new Color32(255, 255, 255, 0);
-    private Color32 colorBlack = new Color32(255, 255, 255, 240);
+    private Color32 colorHidden = new Color32(255, 255, 255, 0);
+    private Color32 colorShown = new Color32(255, 255, 255, 240);
     private Image image;
     private bool  up = true;
 
@@ -20,7 +20,7 @@ public class ScreenFader : MonoBehaviour
     {
         image = GetComponent<Image>();
 
-        image.color = colorWhite;
+        image.color = colorHidden;
 
         Invoke("ShowLogo", showLogoDelay);
     }
@@ -37,10 +37,10 @@ public class ScreenFader : MonoBehaviour
     {
         // Each frame moves fadeSpeed × Time.deltaTime of the way to the target.
         if (up)
-            image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
+            image.color = Color32.Lerp(image.color, colorShown, fadeSpeed * Time.deltaTime);
         else
         {
-            image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
+            image.color = Color32.Lerp(image.color, colorHidden, fadeSpeed * Time.deltaTime);
 
             // Once the fade out is nearly transparent, the next scene loads if a name is set.
             if(image.color.a <= 0.01f)

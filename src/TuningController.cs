@@ -212,15 +212,15 @@ private void Awake() {
 	/// Upgrades are not saved here. They are saved as each upgrade is bought, in SaveUpgrades.
 	/// </summary>
 	public void SaveConfig(){
-		string [] newIntalledPartsStr = new string[installedPartsStr.Length];
+		string [] newInstalledPartsStr = new string[installedPartsStr.Length];
 		
 		for(int i=0; i<installedPartsStr.Length; i++){
 			// Each index is written as one character, so a value of 10 or more becomes two
 			// characters and shifts the slots after it.
-			newIntalledPartsStr[i] = installedPartsInt[i].ToString();
+			newInstalledPartsStr[i] = installedPartsInt[i].ToString();
 		}
 		
-		installedPartsStr = string.Join(string.Empty, newIntalledPartsStr);
+		installedPartsStr = string.Join(string.Empty, newInstalledPartsStr);
 		upgradesXml.SaveTuning(realCarIndex, installedPartsStr);
 		
 		upgradesXml.SaveColor(realCarIndex, carColorInt);
