@@ -395,7 +395,7 @@ public class GarageController : MonoBehaviour {
         {
             // Until the tutorial is finished, the race start goes to the tutorial with game mode
             // 0.
-            PlayerPrefs.SetInt("GameMode", 0);
+            PlayerPrefs.SetInt("GameMode", Constants.TUTORIAL_MODE);
             SceneManager.LoadScene(this.tutorialScene);
         }
                 

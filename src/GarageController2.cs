@@ -446,7 +446,7 @@ public class GarageController2 : MonoBehaviour {
 		else
 		{
 			// playing first time - need to load tutorial
-			PlayerPrefs.SetInt("GameMode", 0);
+			PlayerPrefs.SetInt("GameMode", Constants.TUTORIAL_MODE);
 			SceneManager.LoadScene(tutorialScene);
 		}
 	}

@@ -15,7 +15,7 @@ public class MaterialChange : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		int mode = gameCtrl.CurGameMode;
-	    if(mode == 3) {
+	    if(mode == Constants.NIGHT_MODE) {
 			GetComponent<Renderer> ().material = nightMaterial;
 		}
 

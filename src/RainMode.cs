@@ -20,7 +20,7 @@ public class RainMode : MonoBehaviour {
 		
 		// City blocks are swapped only on level 0.
 		int _curGameLevel = GameObject.FindGameObjectWithTag("MAIN").GetComponent<GameController2>().CurGameLevel;
-		if(_curGameLevel == 0) ChangeCityBlock();
+		if(_curGameLevel == Constants.CITY_LEVEL) ChangeCityBlock();
 		
 		GameObject rainGo = GameObject.Find("Rain");
 		// The Rain component must start disabled in the scene; this mode is what turns it on.

@@ -66,7 +66,7 @@ public class Scores : MonoBehaviour {
 		gameMode=gameCtrl.CurGameMode;
 		gameLevel=gameCtrl.CurGameLevel;
 		highscore=scoresXml.LoadScore(gameLevel,gameMode,gameLane);
-		if(gameCtrl.CurGameMode==0)	tutorialMode=true;
+		if(gameCtrl.CurGameMode==Constants.TUTORIAL_MODE)	tutorialMode=true;
 		
 	}
 	

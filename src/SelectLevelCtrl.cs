@@ -54,13 +54,13 @@ public class SelectLevelCtrl : MonoBehaviour {
 	/// </summary>
 	private void CheckForOpenLevels() {
 		int realCarIndex = PlayerPrefs.GetInt("SelectedRealCarIndex");
-		if (realCarIndex == 20 || realCarIndex == 32 || realCarIndex == 31) {
+		if (realCarIndex == Constants.VEHICLE_GAZ_13 || realCarIndex == Constants.VEHICLE_GAZ_21 || realCarIndex == Constants.VEHICLE_ZIL_114) {
 			selectGuiLevelCtrl.lockRetroMode.SetActive (false);
 		} else {
 			selectGuiLevelCtrl.lockRetroMode.SetActive (true);
 			selectGuiLevelCtrl.lockRetroMode.GetComponentInParent<Button> ().interactable = false;
 		}
-		if(realCarIndex == 21){
+		if(realCarIndex == Constants.VEHICLE_TANK){
 	 		selectGuiLevelCtrl.lockTankMode.SetActive (false);
 			selectGuiLevelCtrl.lockFreeRideMode.SetActive (true);
 			selectGuiLevelCtrl.lockFreeRideMode.GetComponentInParent<Button> ().interactable = false;

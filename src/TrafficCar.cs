@@ -178,7 +178,7 @@ public class TrafficCar : MonoBehaviour
 	void SetSpeed(float _speed)
 	{
 		speed = _speed;
-		if (lights && gameMode != 3)
+		if (lights && gameMode != Constants.NIGHT_MODE)
 			StartCoroutine("LightsOn");
 	}
 	

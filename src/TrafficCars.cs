@@ -56,7 +56,7 @@ public class TrafficCars : MonoBehaviour {
 			
 			
 			// Game mode 3 turns car lights on and shadows off; the other modes do the reverse.
-			if (gameMode != 3)
+			if (gameMode != Constants.NIGHT_MODE)
 			{
 				if (newCarScript.lights)
 					newCarScript.lights.SetActive(false);

@@ -155,14 +155,14 @@ private void Awake() {
 		}
 
 		//lowrider
-		int heightIndex = installedPartsInt[7];
+		int heightIndex = installedPartsInt[LOW_RIDE_INDEX];
 		LowRider lowRider = curCarTuning.GetComponentInChildren<LowRider>();
 		if(lowRider){
 			// An invalid height resets the saved value to 0 but leaves the car at its current
 			// height.
 			if(heightIndex >= lowRider.height.Length || lowRider.car == null){
 				heightIndex = 0;
-				installedPartsInt[7] = heightIndex;
+				installedPartsInt[LOW_RIDE_INDEX] = heightIndex;
 			}else{
 				lowRider.Init();
 				lowRider.SetHeightIndex(heightIndex);
@@ -233,11 +233,11 @@ private void Awake() {
 		}
 		
 		//LowRider
-		if(curPartIndex == 7){
+		if(curPartIndex == LOW_RIDE_INDEX){
 			// For the ride height, the pending choice starts at the saved one.
 			curDetailIndex = installedPartsInt[curPartIndex];
 			
-			if(curDetailIndex == installedPartsInt[7]){
+			if(curDetailIndex == installedPartsInt[LOW_RIDE_INDEX]){
 				garageGUICtrl.ShowSelectTuneLbl();
 			}else{
 				garageGUICtrl.ShowSelectTuneBtn();
@@ -259,7 +259,7 @@ private void Awake() {
 	/// Steps forward through the options of the current category and wraps from the last back to 0.
 	/// </summary>
 	public void NextTune(){
-		if(curPartIndex == 7){
+		if(curPartIndex == LOW_RIDE_INDEX){
 			LowRider lrider = curCarTuning.GetComponentInChildren<LowRider>();
 			int cntHeights = lrider.height.Length;
 			
@@ -270,7 +270,7 @@ private void Awake() {
 			}
 			lrider.SetHeightIndex(curDetailIndex);
 			
-			if(curDetailIndex == installedPartsInt[7]){
+			if(curDetailIndex == installedPartsInt[LOW_RIDE_INDEX]){
 				garageGUICtrl.ShowSelectTuneLbl();
 			}else{
 				garageGUICtrl.ShowSelectTuneBtn();
@@ -292,7 +292,7 @@ private void Awake() {
 	/// Steps back through the options and wraps from 0 to the last.
 	/// </summary>
 	public void PrevTune() {
-		if(curPartIndex == 7){
+		if(curPartIndex == LOW_RIDE_INDEX){
 			LowRider lrider = curCarTuning.GetComponentInChildren<LowRider>();
 			int cntHeights = lrider.height.Length;
 			
@@ -303,7 +303,7 @@ private void Awake() {
 			}
 			lrider.SetHeightIndex(curDetailIndex);
 			
-			if(curDetailIndex == installedPartsInt[7]){
+			if(curDetailIndex == installedPartsInt[LOW_RIDE_INDEX]){
 				garageGUICtrl.ShowSelectTuneLbl();
 			}else{
 				garageGUICtrl.ShowSelectTuneBtn();
@@ -369,7 +369,7 @@ private void Awake() {
 		garageGUICtrl.ShowSelectTuneLbl();
 		
 		//lowrider
-		if(curPartIndex == 7){
+		if(curPartIndex == LOW_RIDE_INDEX){
 		}else{
 			foreach(CommonPart part in curPartCategory.parts){
 				CommonPart cmnPrt = part.GetComponentInChildren<CommonPart>();
@@ -441,7 +441,7 @@ private void Awake() {
 		priceSpeed = Mathf.FloorToInt( Mathf.Abs( curCar.GetComponent<CarLocked>().carPrice ) * 0.05f );
 		
 		// When none have been bought yet the count is 0, so the first upgrade is free.
-		int price = priceSpeed * installedUpgradesInt[0];
+		int price = priceSpeed * installedUpgradesInt[SPEED_INDEX];
 		
 		if(garageCtrl.GetPlayerMoney() >= price){
 			if(upgrades.CanUpgradeAcceleration()){
@@ -457,7 +457,7 @@ private void Awake() {
 	public void OnBtnUpgradeBraking(){
 		priceBraking = Mathf.FloorToInt( Mathf.Abs( curCar.GetComponent<CarLocked>().carPrice ) * 0.05f );
 		
-		int price = priceBraking * installedUpgradesInt[1];
+		int price = priceBraking * installedUpgradesInt[BRAKING_INDEX];
 		
 		if(garageCtrl.GetPlayerMoney() >= price){
 			if(upgrades.CanUpgradeBraking()){
@@ -473,7 +473,7 @@ private void Awake() {
 	public void OnBtnUpgradeHandling(){
 		priceHandling = Mathf.FloorToInt( Mathf.Abs( curCar.GetComponent<CarLocked>().carPrice ) * 0.05f );
 		
-		int price = priceHandling * installedUpgradesInt[2];
+		int price = priceHandling * installedUpgradesInt[HANDLING_INDEX];
 		
 		if(garageCtrl.GetPlayerMoney() >= price){
 			if(upgrades.CanUpgradeHandling()){
@@ -495,9 +495,9 @@ private void Awake() {
 		upgradesXml.SaveAcceleration(realCarIndex, speed);
 		// This uses priceSpeed from the last OnBtnUpgradeAcceleration, so that method must run
 		// first.
-		garageCtrl.AddPlayerMoney(-priceSpeed * installedUpgradesInt[0]);
+		garageCtrl.AddPlayerMoney(-priceSpeed * installedUpgradesInt[SPEED_INDEX]);
 		
-		installedUpgradesInt[0]++;
+		installedUpgradesInt[SPEED_INDEX]++;
 		CheckForUpgrades();
 		SaveUpgrades();
 	}
@@ -505,9 +505,9 @@ private void Awake() {
 	public void OnBtnAcceptUpgradeBraking(){
 		int braking = upgrades.UpgradeBraking();
 		upgradesXml.SaveBraking(realCarIndex, braking);
-		garageCtrl.AddPlayerMoney(-priceBraking * installedUpgradesInt[1]);
+		garageCtrl.AddPlayerMoney(-priceBraking * installedUpgradesInt[BRAKING_INDEX]);
 		
-		installedUpgradesInt[1]++;
+		installedUpgradesInt[BRAKING_INDEX]++;
 		CheckForUpgrades();
 		SaveUpgrades();
 	}
@@ -515,9 +515,9 @@ private void Awake() {
 	public void OnBtnAcceptUpgradeHandling(){
 		int handling = upgrades.UpgradeHandling();
 		upgradesXml.SaveHandling(realCarIndex, handling);
-		garageCtrl.AddPlayerMoney(-priceHandling * installedUpgradesInt[2]);
+		garageCtrl.AddPlayerMoney(-priceHandling * installedUpgradesInt[HANDLING_INDEX]);
 		
-		installedUpgradesInt[2]++;
+		installedUpgradesInt[HANDLING_INDEX]++;
 		CheckForUpgrades();
 		SaveUpgrades();
 	}
