@@ -23,7 +23,7 @@ public class ConfigBar : MonoBehaviour
 		maxValue = value;
 		// The value is a percent of the bar width; for example, a 200-wide bar with maxValue 80
 		// puts the marker at x = 160.
-		float scaled = width * (float)maxValue * 0.01f;
+		float scaled = width * maxValue * 0.01f;
 		// The max marker is moved along the bar rather than resized, unlike the current and next
 		// fills.
 		Vector3 sz = maxValueImg.gameObject.GetComponent<RectTransform> ().anchoredPosition;
@@ -34,7 +34,7 @@ public class ConfigBar : MonoBehaviour
 	public void SetCurValue (int value)
 	{
 		curValue = value;
-		float scaled = width * (float)curValue * 0.01f;
+		float scaled = width * curValue * 0.01f;
 		Vector3 sz = curValueImg.gameObject.GetComponent<RectTransform> ().sizeDelta;
 		sz.x = scaled;
 		curValueImg.gameObject.GetComponent<RectTransform> ().sizeDelta = sz;
@@ -43,7 +43,7 @@ public class ConfigBar : MonoBehaviour
 	public void SetNxtValue (int value)
 	{
 		nxtValue = value;
-		float scaled = width * (float)nxtValue * 0.01f;
+		float scaled = width * nxtValue * 0.01f;
 		Vector3 sz = nxtValueImg.gameObject.GetComponent<RectTransform> ().sizeDelta;
 		sz.x = scaled;
 		nxtValueImg.gameObject.GetComponent<RectTransform> ().sizeDelta = sz;

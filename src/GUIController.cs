@@ -49,7 +49,7 @@ public class GUIController : MonoBehaviour {
 	}
 
 	public void ShowFloatingMessage(string message) {
-		GameObject floatingMessage = (GameObject)Instantiate(floatingMessagePrefab);
+		GameObject floatingMessage = Instantiate(floatingMessagePrefab);
 		floatingMessage.transform.SetParent(floatingMessagesParent, false);
 		floatingMessage.GetComponent<Text>().text = message;
 	}

@@ -71,8 +71,7 @@ public class Scores : MonoBehaviour {
 	}
 	
 	public void SetPlayer(Transform _playerCar){
-		Transform _obj=_playerCar;
-		playerCar=_obj.GetComponent<PlayerCar>();
+		playerCar=_playerCar.GetComponent<PlayerCar>();
 		// Price scales the rate linearly; a car priced 300000 gives 0.5*1+1 = 1.5, a free car
 		// gives 1.0.
 		tierRate=0.5f * (playerCar.carPrice / 300000f) + 1f;

@@ -26,7 +26,6 @@ public class TrafficSpawner : MonoBehaviour
 	/// </summary>
 	public Transform GetTrafficCar(RoadLine roadLine)
 	{
-		Transform returnCar = null;        
 		List<Transform> cars = new List<Transform>();
 		foreach (Transform car in this.trafficCar)
 		{
@@ -39,9 +38,7 @@ public class TrafficSpawner : MonoBehaviour
 		}
 		// With no free car in the lane the list is empty and indexing throws rather than returning
 		// null.
-		returnCar = cars[Random.Range(0, cars.Count)];
-		
-		return returnCar;
+		return cars[Random.Range(0, cars.Count)];
 	}
 	
 }

@@ -14,7 +14,7 @@ public class Wheels : MonoBehaviour {
 		foreach (Transform attachmentPoint in attachmentPoints) {
 			Vector3 rotation = attachmentPoint.GetComponent<WheelAttachmentPoint> ().rotation;
 			Quaternion quat = Quaternion.Euler (rotation);
-			GameObject wheel = Instantiate (wheelModel, attachmentPoint.position, quat) as GameObject;
+			GameObject wheel = Instantiate (wheelModel, attachmentPoint.position, quat);
 			wheel.transform.SetParent (attachmentPoint);
 		}
 
