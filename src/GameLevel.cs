@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Carries no behaviour in its shown code.
+/// Carries no behaviour.
 /// </summary>
 public class GameLevel : MonoBehaviour {
 

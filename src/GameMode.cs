@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The highscore fields are never filled in by the shown methods.
+/// The highscore methods are empty, so the highscore fields are never filled in.
 /// </summary>
 public class GameMode : MonoBehaviour {
 

@@ -561,7 +561,7 @@ public class GarageController : MonoBehaviour {
 	}
     
 	/// <summary>
-	/// Called by name, not by anything shown here; grants 500 coins.
+	/// Called by name through SendMessage; grants 500 coins.
 	/// </summary>
 	void FreeCoinsReward()
 	{
