@@ -54,8 +54,8 @@ public class Localizator : MonoBehaviour {
 			curLangStr = curLang.ToString ();
 		}
 
-		GameObject[] rootObjs = GameObject.FindObjectsOfType<GameObject> ();
-		foreach (GameObject obj in rootObjs) {
+		GameObject[] allObjs = GameObject.FindObjectsOfType<GameObject> ();
+		foreach (GameObject obj in allObjs) {
 			if (obj.GetComponent<Localization> ()) {
 				obj.GetComponent<Localization> ().LoadLang ();
 			}
